@@ -344,8 +344,9 @@ public class StageInfoMgr : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             // Any rating above zero shows at least "1%", since 1 / 78 is 1.28% and 1 / 84 is
-            // 1.19%. So a group shows once one of its stages has a rating.
-            if (_labelStageClearRate[i + 1].text != "0%")       //1더하는이유 첫번째 스테이지페이지에대한 체크 제외
+            // 1.19%. So a group shows once one of its stages has a rating, or once UnLockStage
+            // saved it as bought.
+            if (_labelStageClearRate[i + 1].text != "0%" || PlayerPrefs.GetInt("StageGroupLock_" + i) == 1)       //1더하는이유 첫번째 스테이지페이지에대한 체크 제외
             {
                 _labelStageClearRate[i + 1].gameObject.SetActive(true);
             }
