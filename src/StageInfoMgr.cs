@@ -83,16 +83,15 @@ public class StageInfoMgr : MonoBehaviour
     //스테이지페이지1
     void ArrayBnStagePageA()
     {
-        // The names are swapped: _yBnCount drives the x position and _xBnCount the y position.
-        float _xBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
-        float _yBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
+        float _yBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
+        float _xBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
 
         for (int i = _infiniteDunWordNumA[0]; i < _infiniteDunWordNumA[1]; i += 5)
         {
             GameObject _bnStageInfo = (GameObject)Instantiate(_bnstageInfoA);
             _bnStageInfo.transform.parent = _panelSelectStagePageA.transform;
             _bnStageInfo.transform.localScale = new Vector3(1, 1, 1);
-            _bnStageInfo.transform.localPosition = new Vector3(_yBnCount, _xBnCount, 0);
+            _bnStageInfo.transform.localPosition = new Vector3(_xBnCount, _yBnCount, 0);
 
             _bnStageInfo.GetComponent<BN_StageInfo>()._stageNum = _i;
 
@@ -116,14 +115,14 @@ public class StageInfoMgr : MonoBehaviour
 
             _i++;
 
-            _yBnCount += 140;
+            _xBnCount += 140;
 
             // x steps -210, -70, 70, 210. The next value, 350, passes 240, which gives 4 buttons
             // per row with rows 160 apart.
-            if (_yBnCount > 240f)
+            if (_xBnCount > 240f)
             {
-                _yBnCount = -210;
-                _xBnCount -= 160;
+                _xBnCount = -210;
+                _yBnCount -= 160;
             }
         }
 
@@ -133,15 +132,15 @@ public class StageInfoMgr : MonoBehaviour
     //스테이지페이지2
     void ArrayBnStagePageB()
     {
-        float _xBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
-        float _yBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
+        float _yBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
+        float _xBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
 
         for (int i = _infiniteDunWordNumB[0]; i < _infiniteDunWordNumB[1]; i += 5)
         {
             GameObject _bnStageInfo = (GameObject)Instantiate(_bnstageInfoB);
             _bnStageInfo.transform.parent = _panelSelectStagePageB.transform;
             _bnStageInfo.transform.localScale = new Vector3(1, 1, 1);
-            _bnStageInfo.transform.localPosition = new Vector3(_yBnCount, _xBnCount, 0);
+            _bnStageInfo.transform.localPosition = new Vector3(_xBnCount, _yBnCount, 0);
 
             _bnStageInfo.GetComponent<BN_StageInfo>()._stageNum = _i;
 
@@ -163,12 +162,12 @@ public class StageInfoMgr : MonoBehaviour
 
             _i++;
 
-            _yBnCount += 140;
+            _xBnCount += 140;
 
-            if (_yBnCount > 240f)
+            if (_xBnCount > 240f)
             {
-                _yBnCount = -210;
-                _xBnCount -= 160;
+                _xBnCount = -210;
+                _yBnCount -= 160;
             }
         }
 
@@ -178,15 +177,15 @@ public class StageInfoMgr : MonoBehaviour
     //스테이지페이지3
     void ArrayBnStagePageC()
     {
-        float _xBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
-        float _yBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
+        float _yBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
+        float _xBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
 
         for (int i = _infiniteDunWordNumC[0]; i < _infiniteDunWordNumC[1]; i += 5)
         {
             GameObject _bnStageInfo = (GameObject)Instantiate(_bnstageInfoC);
             _bnStageInfo.transform.parent = _panelSelectStagePageC.transform;
             _bnStageInfo.transform.localScale = new Vector3(1, 1, 1);
-            _bnStageInfo.transform.localPosition = new Vector3(_yBnCount, _xBnCount, 0);
+            _bnStageInfo.transform.localPosition = new Vector3(_xBnCount, _yBnCount, 0);
 
             _bnStageInfo.GetComponent<BN_StageInfo>()._stageNum = _i;
 
@@ -208,12 +207,12 @@ public class StageInfoMgr : MonoBehaviour
 
             _i++;
 
-            _yBnCount += 140;
+            _xBnCount += 140;
 
-            if (_yBnCount > 240f)
+            if (_xBnCount > 240f)
             {
-                _yBnCount = -210;
-                _xBnCount -= 160;
+                _xBnCount = -210;
+                _yBnCount -= 160;
             }
         }
 
@@ -223,15 +222,15 @@ public class StageInfoMgr : MonoBehaviour
     //스테이지페이지4
     void ArrayBnStagePageD()
     {
-        float _xBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
-        float _yBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
+        float _yBnCount = -10;         //스테이지 버튼 y축 좌표 증감치
+        float _xBnCount = -210;     //스테이지 버튼 x축 좌표 증감치
 
         for (int i = _infiniteDunWordNumD[0]; i < _infiniteDunWordNumD[1]; i += 5)
         {
             GameObject _bnStageInfo = (GameObject)Instantiate(_bnstageInfoD);
             _bnStageInfo.transform.parent = _panelSelectStagePageD.transform;
             _bnStageInfo.transform.localScale = new Vector3(1, 1, 1);
-            _bnStageInfo.transform.localPosition = new Vector3(_yBnCount, _xBnCount, 0);
+            _bnStageInfo.transform.localPosition = new Vector3(_xBnCount, _yBnCount, 0);
 
             _bnStageInfo.GetComponent<BN_StageInfo>()._stageNum = _i;
 
@@ -253,12 +252,12 @@ public class StageInfoMgr : MonoBehaviour
 
             _i++;
 
-            _yBnCount += 140;
+            _xBnCount += 140;
 
-            if (_yBnCount > 240f)
+            if (_xBnCount > 240f)
             {
-                _yBnCount = -210;
-                _xBnCount -= 160;
+                _xBnCount = -210;
+                _yBnCount -= 160;
             }
         }
 
