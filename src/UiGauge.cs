@@ -12,7 +12,7 @@ public class UiGauge : MonoBehaviour
 
     void Start()
     {
-        this._gaugeMain = base.transform.GetComponent<UISprite>();
+        this._gaugeMain = GetComponent<UISprite>();
         this._changeValue = this._currentValue;
         // Any inspector value is overwritten here, and Update recomputes it anyway.
         this._changeSpeed = this._maxValue / 3f;
@@ -22,7 +22,7 @@ public class UiGauge : MonoBehaviour
     public void Reset()
     {
         // Fetched again here so Reset works even if called before Start.
-        this._gaugeMain = base.transform.GetComponent<UISprite>();
+        this._gaugeMain = GetComponent<UISprite>();
         this._currentValue = this._maxValue;
         this._changeValue = this._maxValue;
         this._gaugeMain.fillAmount = 1f;
