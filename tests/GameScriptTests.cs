@@ -5,9 +5,9 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameScriptTests
 {
-    public JobTests()
+    public GameScriptTests()
     {
         Application.LoadLevel("Test");
         PlayerPrefs.DeleteAll();
